@@ -21,7 +21,6 @@ namespace Welririx.HITS
 	using Welririx.Core.Naming;
 	using Welririx.Core.Searching;
 	using SDTControls = Welririx.StdDataTypes.Web.Controls;
-    using CustomerService = Welririx.HITS.CustomerService;
 
 
 	//Created: 07/27/2007 4:34:40 PM

@@ -1,0 +1,7 @@
+namespace Welririx.HITS.Common
+{
+	/// <summary>Holds the namespace that the applets import.</summary>
+	internal class NamespaceHolder
+	{
+	}
+}

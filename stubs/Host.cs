@@ -145,7 +145,7 @@ namespace Welririx
 				case "select":
 					GridState grid = (GridState)applet.GetControlValueContaining(words[1]);
 					grid.SelectedRows.Clear();
-					foreach (object row in args.Prepend(Argument(words[2])))
+					foreach (object row in args)
 						grid.Select((int)row);
 					Print("selected " + grid.SelectedRows.Count + " rows");
 					return Result.Success;
@@ -200,15 +200,23 @@ namespace Welririx
 			Result result = applet.SetDefaultValues();
 			if (!result.IsSuccess)
 				return result;
-			MethodInfo[] initViews = type.GetMethods().Where(m => m.Name == "InitView").ToArray();
-			if (!initViews.Any(m => m.GetParameters().Length == args.Length) && args.Length > 1)
+			MethodInfo initView = FittingInitView(type, args);
+			if (initView == null && args.Length > 1)
+			{
 				args = new object[] { args };
-			MethodInfo initView = initViews
-				.Where(m => m.GetParameters().Length == args.Length
+				initView = FittingInitView(type, args);
+			}
+			return result + (Result)initView.Invoke(applet, args);
+		}
+
+		/// <summary>The InitView whose parameters take the arguments, the one with most exact types first.</summary>
+		private static MethodInfo FittingInitView(Type type, object[] args)
+		{
+			return type.GetMethods()
+				.Where(m => m.Name == "InitView" && m.GetParameters().Length == args.Length
 					&& m.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok))
 				.OrderByDescending(m => m.GetParameters().Select((p, i) => args[i] != null && p.ParameterType == args[i].GetType()).Count(exact => exact))
-				.First();
-			return result + (Result)initView.Invoke(applet, args);
+				.FirstOrDefault();
 		}
 
 		private static Result Move(InfoViewerApplet viewer, int step)

@@ -686,9 +686,7 @@ namespace Welririx.HITS
 						if ( l_Servreq.FixedBy.EmployeeID.Trim() != "" )
 						{
 							DateTime dt = l_Servreq.FixedDateTime;  
-							// This text check is always true because a DateTime never formats to
-							// an empty string, so IsFixed follows the FixedBy employee alone.
-							if (dt.ToString() != "")
+							if (dt != DateTime.MinValue)
 								l_Servreq.IsFixed = true;								
 							else
 								l_Servreq.IsFixed = false;
@@ -701,9 +699,7 @@ namespace Welririx.HITS
 						// set Is Resolved flag based on Resolved Code being populated AND Date Resolved being populated
 						if ( l_Servreq.Resolution.Code != "" )
 						{
-							// As with the fixed date, a DateTime never formats to an empty string,
-							// so IsResolved follows the resolution code alone.
-							if (l_Servreq.ResolvedDateTime.ToString() != "")
+							if (l_Servreq.ResolvedDateTime != DateTime.MinValue)
 								l_Servreq.IsResolved = true;
 							else
 								l_Servreq.IsResolved = false;

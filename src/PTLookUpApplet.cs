@@ -391,9 +391,8 @@ namespace Welririx.HITS
 			// The loop walks backwards so that RemoveAt(i) does not shift rows not yet visited.
 			for(int i = rowCol.Count -1; i >= 0; i--)
 			{
-				// LSTRECINSP holds the key of the last received inspection. Only values above 1
-				// are looked up.
-				if( Converter.CastToInt(rowCol[i]["LSTRECINSP"]) > 1)
+				// LSTRECINSP holds the key of the last received inspection; 0 means none.
+				if( Converter.CastToInt(rowCol[i]["LSTRECINSP"]) > 0)
 				{
 					IInspectionLog	insp = this.NewComponent(@"Welririx.HITS.CustomerService.InspectionLog", this.CurrentUser) as IInspectionLog;
 				

@@ -67,7 +67,7 @@ namespace Welririx.HITS
 				// is empty, the search runs without that extra condition.
 				object releaseNoteID = this.GetControlValueContaining("EBReleaseNoteBy"); 
 
-				if (releaseNoteID != null) 
+				if (releaseNoteID != null && releaseNoteID.ToString().Trim() != "") 
 				{   DBOperativeCollection dbOpColl = new DBOperativeCollection(); 
 					dbOpColl.Add(new IDOperativeByCommonID("HITS", 
 						"ReleaseNote.ReleaseNoteBy.EmployeeID", 
@@ -77,6 +77,8 @@ namespace Welririx.HITS
 					// stays a success.
 					result += base.PerformSearchAddingWhereOps (dbOpColl); 
 				} 
+				else
+					result += base.PerformSearch();
 			} 
 
 			return result; 

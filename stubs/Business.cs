@@ -2,10 +2,6 @@
 // its data provider, one SQLite connection named by the HITSDatabase setting.
 namespace Welririx.Core.Business
 {
-	using System;
-	using System.Configuration;
-	using System.IO;
-	using Mono.Data.Sqlite;
 	using Welririx.Core.AccessControl;
 
 	public class BusinessObject

@@ -154,6 +154,11 @@ namespace Welririx
 					return Result.Success;
 				case "click":
 					MethodInfo method = applet.GetType().GetMethod(words[1]);
+					if (method == null)
+					{
+						Print("no method " + words[1] + " on " + applet.GetType().Name);
+						return Result.Success;
+					}
 					ParameterInfo[] parameters = method.GetParameters();
 					if (parameters.Length > 0 && parameters[parameters.Length - 1].IsDefined(typeof(ParamArrayAttribute), false))
 						args = new object[] { args };

@@ -106,8 +106,15 @@ namespace Welririx
 			foreach (string file in Directory.GetFiles(Path.Combine(HttpRuntime.AppDomainAppPath, "bin"), "*.dll"))
 				Assembly.Load(AssemblyName.GetAssemblyName(file));
 			Employee employee = new Employee { EmployeeID = employeeId };
-			if (employee.LoadByKey().IsNoDataFound)
-				return "unknown employee " + employeeId + Environment.NewLine;
+			try
+			{
+				if (employee.LoadByKey().IsNoDataFound)
+					return "unknown employee " + employeeId + Environment.NewLine;
+			}
+			catch (Exception e)
+			{
+				return "cannot read the database (create it from src/HITS.sql): " + e.Message + Environment.NewLine;
+			}
 			m_User = new AccessUser(employee);
 			return "signed in as " + employee.Name + " (" + employee.Department.Code + ")" + Environment.NewLine;
 		}

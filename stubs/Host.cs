@@ -289,7 +289,7 @@ namespace Welririx
 			Rendering = applet;
 			HostRequest request = new HostRequest(url[0], url.Length > 1 ? url[1] : "", new StringWriter());
 			HttpRuntime.ProcessRequest(request);
-			request.Done.WaitOne();
+			request.Done.WaitOne(TimeSpan.FromMinutes(2));
 			Rendering = null;
 			if (request.Status != 200 || applet.Page == null)
 			{

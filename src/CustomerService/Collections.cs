@@ -1,7 +1,6 @@
 namespace Welririx.HITS.CustomerService
 {
 	using System;
-	using System.Data;
 	using Welririx.Core;
 
 	/// <summary>The child requests of ParentServiceRequest.</summary>
@@ -11,16 +10,12 @@ namespace Welririx.HITS.CustomerService
 
 		public Result Load()
 		{
-			using (IDataReader reader = GetProvider().CreateCommand(HITSServiceRequest.m_SELECT
-				+ " WHERE r.ParentServiceRequest = @p0 ORDER BY r.ServiceRequestNumber", ParentServiceRequest).ExecuteReader())
+			Db.Read(this, HITSServiceRequest.m_SELECT + " WHERE r.ParentServiceRequest = @p0 ORDER BY r.ServiceRequestNumber", record =>
 			{
-				while (reader.Read())
-				{
-					HITSServiceRequest request = new HITSServiceRequest();
-					request.Read(reader);
-					m_Items.Add(request);
-				}
-			}
+				HITSServiceRequest request = new HITSServiceRequest();
+				request.Read(record);
+				m_Items.Add(request);
+			}, ParentServiceRequest);
 			return Result.Success;
 		}
 	}
@@ -36,15 +31,12 @@ namespace Welririx.HITS.CustomerService
 		{
 			string sql = InspectionLog.m_SELECT + (ServiceRequestNumber != 0 ? " WHERE l.ServiceRequestNumber = @p0" : "")
 				+ " ORDER BY l.CustomerInspectionKey" + (MaxCollectionRecords > 0 ? " LIMIT @p1" : "");
-			using (IDataReader reader = GetProvider().CreateCommand(sql, ServiceRequestNumber, MaxCollectionRecords).ExecuteReader())
+			Db.Read(this, sql, record =>
 			{
-				while (reader.Read())
-				{
-					InspectionLog log = new InspectionLog();
-					log.Read(reader);
-					m_Items.Add(log);
-				}
-			}
+				InspectionLog log = new InspectionLog();
+				log.Read(record);
+				m_Items.Add(log);
+			}, ServiceRequestNumber, MaxCollectionRecords);
 			return Result.Success;
 		}
 
@@ -71,19 +63,15 @@ namespace Welririx.HITS.CustomerService
 
 		public Result Load()
 		{
-			using (IDataReader reader = GetProvider().CreateCommand("SELECT s.ReleaseNoteKey, n.Note FROM ServReqRelNote s"
-				+ " LEFT JOIN ReleaseNote n ON n.ReleaseNoteKey = s.ReleaseNoteKey WHERE s.ServiceRequestNumber = @p0"
-				+ " ORDER BY s.ReleaseNoteKey", ServiceRequestNumber).ExecuteReader())
+			Db.Read(this, "SELECT s.ReleaseNoteKey, n.Note FROM ServReqRelNote s LEFT JOIN ReleaseNote n ON n.ReleaseNoteKey = s.ReleaseNoteKey"
+				+ " WHERE s.ServiceRequestNumber = @p0 ORDER BY s.ReleaseNoteKey", record =>
 			{
-				while (reader.Read())
-				{
-					ServReqRelNote link = new ServReqRelNote();
-					link.ServiceRequestNumber.ServiceRequestNumber = ServiceRequestNumber;
-					link.ReleaseNoteKey.ReleaseNoteKey = Db.Int(reader, 0);
-					link.ReleaseNoteKey.Note = Db.Text(reader, 1);
-					m_Items.Add(link);
-				}
-			}
+				ServReqRelNote link = new ServReqRelNote();
+				link.ServiceRequestNumber.ServiceRequestNumber = ServiceRequestNumber;
+				link.ReleaseNoteKey.ReleaseNoteKey = Db.Int(record, 0);
+				link.ReleaseNoteKey.Note = Db.Text(record, 1);
+				m_Items.Add(link);
+			}, ServiceRequestNumber);
 			return Result.Success;
 		}
 	}

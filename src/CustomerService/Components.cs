@@ -83,6 +83,18 @@ namespace Welririx.HITS.CustomerService
 			return employee;
 		}
 
+		/// <summary>Runs a query and hands each row to read; answers the number of rows.</summary>
+		public static int Read(BusinessObject owner, string sql, Action<IDataRecord> read, params object[] values)
+		{
+			int rows = 0;
+			using (IDataReader reader = owner.GetProvider().CreateCommand(sql, values).ExecuteReader())
+			{
+				for (; reader.Read(); rows++)
+					read(reader);
+			}
+			return rows;
+		}
+
 		public static Result Execute(SqliteCommand command)
 		{
 			try

@@ -130,13 +130,7 @@ namespace Welririx.HITS.CustomerService
 		/// <summary>Loads the request numbered ServiceRequestNumber.</summary>
 		public override Result LoadByKey()
 		{
-			using (IDataReader reader = GetProvider().CreateCommand(m_SELECT + " WHERE r.ServiceRequestNumber = @p0", ServiceRequestNumber).ExecuteReader())
-			{
-				if (!reader.Read())
-					return Result.NoDataFound;
-				Read(reader);
-			}
-			return Result.Success;
+			return Db.Read(this, m_SELECT + " WHERE r.ServiceRequestNumber = @p0", Read, ServiceRequestNumber) > 0 ? Result.Success : Result.NoDataFound;
 		}
 
 		/// <summary>Inserts the request and gives it its new number.</summary>

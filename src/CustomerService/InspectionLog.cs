@@ -63,13 +63,7 @@ namespace Welririx.HITS.CustomerService
 
 		public override Result LoadByKey()
 		{
-			using (IDataReader reader = GetProvider().CreateCommand(m_SELECT + " WHERE l.CustomerInspectionKey = @p0", CustomerInspectionKey).ExecuteReader())
-			{
-				if (!reader.Read())
-					return Result.NoDataFound;
-				Read(reader);
-			}
-			return Result.Success;
+			return Db.Read(this, m_SELECT + " WHERE l.CustomerInspectionKey = @p0", Read, CustomerInspectionKey) > 0 ? Result.Success : Result.NoDataFound;
 		}
 
 		/// <summary>Always inserts a new log, whatever key the component holds.</summary>

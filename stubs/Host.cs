@@ -143,7 +143,7 @@ namespace Welririx
 			switch (words[0])
 			{
 				case "value":
-					string text = line.Length > words[0].Length + words[1].Length + 2 ? line.Substring(line.IndexOf(words[1]) + words[1].Length + 1) : "";
+					string text = line.Substring(line.IndexOf(words[1], words[0].Length) + words[1].Length).Trim();
 					object old = applet.VContext.ControlValues[words[1]];
 					applet.VContext.ControlValues[words[1]] = old is bool ? Paths.Parse(text, typeof(bool)) : text;
 					if (applet.m_Binds.ContainsKey(words[1]))

@@ -81,6 +81,7 @@ namespace Welririx.UI.Web.Controls
 				return;
 			applet.Page = this;
 			applet.m_SetByApplet.Clear();
+			applet.m_Binds.Clear();
 			Host.Run(applet.InitialLoad);
 			foreach (Control control in Host.AllControls(this))
 			{

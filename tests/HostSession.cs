@@ -19,8 +19,8 @@ namespace Welririx.HITS.Tests
 			return Path.Combine(dir, "src");
 		}
 
-		/// <summary>Copies the pages, settings and build output, and makes a new database from the schema.</summary>
-		public static void FreshDatabase(params string[] statements)
+		/// <summary>Copies the pages, settings and build output once a run.</summary>
+		static HostSession()
 		{
 			Directory.CreateDirectory(Path.Combine(Root, "bin"));
 			foreach (string file in Directory.GetFiles(Source))
@@ -28,6 +28,11 @@ namespace Welririx.HITS.Tests
 					File.Copy(file, Path.Combine(Root, Path.GetFileName(file)), true);
 			foreach (string file in Directory.GetFiles(Path.Combine(Source, "bin")))
 				File.Copy(file, Path.Combine(Root, "bin", Path.GetFileName(file)), true);
+		}
+
+		/// <summary>Makes a new database from the schema, with the given rows.</summary>
+		public static void FreshDatabase(params string[] statements)
+		{
 			File.Delete(Path.Combine(Root, "HITS.db"));
 			Execute(File.ReadAllText(Path.Combine(Source, "HITS.sql")) + string.Join(";", statements));
 		}

@@ -11,6 +11,7 @@ namespace Welririx
 	using System.Linq;
 	using System.Reflection;
 	using System.Text;
+	using System.Text.RegularExpressions;
 	using System.Threading;
 	using System.Web;
 	using System.Web.Hosting;
@@ -18,6 +19,7 @@ namespace Welririx
 	using Welririx.Core;
 	using Welririx.Core.AccessControl;
 	using Welririx.Core.Business;
+	using Welririx.Search;
 	using Welririx.UI.Web;
 	using Welririx.UI.Web.Controls;
 	using Welririx.UI.Web.Events;
@@ -169,7 +171,10 @@ namespace Welririx
 					ParameterInfo[] parameters = method.GetParameters();
 					if (parameters.Length > 0 && parameters[parameters.Length - 1].IsDefined(typeof(ParamArrayAttribute), false))
 						args = new object[] { args };
-					return (Result)method.Invoke(applet, args);
+					Result clicked = (Result)method.Invoke(applet, args);
+					if (applet is SearchApplet && Active == applet && !applet.m_ViewPending)
+						ShowGrids(applet);
+					return clicked;
 				case "answer":
 					EventDelegate answered = PendingAnswer;
 					PendingAnswer = null;
@@ -283,7 +288,7 @@ namespace Welririx
 			applet.Page = null;
 			if (url[0].EndsWith(".ascx"))
 			{
-				OpenSearchView(applet, url[0]);
+				OpenSearchView((SearchApplet)applet, url[0]);
 				return;
 			}
 			Rendering = applet;
@@ -305,25 +310,33 @@ namespace Welririx
 			}
 		}
 
-		/// <summary>A user control view has no page: its declared controls get their empty values under the search keys.</summary>
-		private static void OpenSearchView(VisualApplet applet, string file)
+		/// <summary>A user control view has no page: the controls in its markup get their starting values
+		/// under the search keys (a drop-down its first item), and the search fields' binds become their columns.</summary>
+		private static void OpenSearchView(SearchApplet applet, string file)
 		{
-			string name = Path.GetFileNameWithoutExtension(file);
-			Type type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
-				.First(t => t.Name == name && typeof(UserControl).IsAssignableFrom(t));
 			Hashtable values = applet.VContext.ControlValues;
-			foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			string combo = null;
+			foreach (Match tag in Regex.Matches(File.ReadAllText(Path.Combine(HttpRuntime.AppDomainAppPath, file)), @"<w:(\w+)([^>]*)>"))
 			{
-				string key = field.FieldType == typeof(Grid) ? field.Name
-					: field.FieldType == typeof(EditBox) ? "SearchEdit_" + field.Name
-					: field.FieldType == typeof(DropDownBox) ? "SearchCombo_" + field.Name
-					: field.FieldType == typeof(Welririx.UI.Web.Controls.CheckBox) ? "SearchCheck_" + field.Name : null;
-				if (key != null && !values.ContainsKey(key))
-					values[key] = field.FieldType == typeof(Grid) ? new GridState()
-						: field.FieldType == typeof(Welririx.UI.Web.Controls.CheckBox) ? (object)false : "";
+				string kind = tag.Groups[1].Value;
+				string id = Regex.Match(tag.Groups[2].Value, @" ID=""(\w+)""").Groups[1].Value;
+				Match bind = Regex.Match(tag.Groups[2].Value, @" (Bind|Value)=""([^""]*)""");
+				string key = kind == "EditBox" ? "SearchEdit_" + id : kind == "DropDownBox" ? "SearchCombo_" + id
+					: kind == "CheckBox" ? "SearchCheck_" + id : kind == "SearchRange" ? "SearchRange_" + id : kind == "Grid" ? id : null;
+				if (kind == "DropDownItem" && combo != null && !values.ContainsKey(combo))
+					values[combo] = bind.Groups[2].Value;
+				combo = kind == "DropDownBox" ? key : kind == "DropDownItem" ? null : combo;
+				if (key == null || kind == "DropDownBox")
+					continue;
+				if (!values.ContainsKey(key))
+					values[key] = kind == "Grid" ? new GridState() : kind == "CheckBox" ? (object)false : "";
+				if (bind.Success && kind != "Grid")
+					applet.m_Columns[key] = bind.Groups[2].Value;
 			}
 			Run(applet.InitialLoad);
-			Print("view " + file + ": " + string.Join(", ", values.Keys.Cast<string>().Where(k => !(values[k] is GridState)).OrderBy(k => k)));
+			Print("view " + file);
+			foreach (string key in values.Keys.Cast<string>().Where(k => !(values[k] is GridState)).OrderBy(k => k))
+				Print("  " + key + ": " + Paths.Format(values[key]));
 		}
 
 		private static void ShowGrids(VisualApplet applet)

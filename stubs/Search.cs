@@ -6,6 +6,7 @@ namespace Welririx.Search
 	using System.Collections;
 	using System.Collections.Generic;
 	using System.Data;
+	using System.Globalization;
 	using System.IO;
 	using Welririx.Core;
 	using Welririx.Core.Business.DataStore;
@@ -17,6 +18,8 @@ namespace Welririx.Search
 	{
 		private DBOperativeCollection m_ViewOperatives;
 		private bool m_SearchNow;
+		/// <summary>The view's search fields by search key, each with the view column it binds.</summary>
+		internal readonly Hashtable m_Columns = new Hashtable();
 
 		public Result InitView(bool modal, string path)
 		{
@@ -61,6 +64,35 @@ namespace Welririx.Search
 				where.Add("(" + m_ViewOperatives.ToSql("AND", values) + ")");
 			if (operatives != null && operatives.Count > 0)
 				where.Add("(" + operatives.ToSql("AND", values) + ")");
+			string Parameter(object value)
+			{
+				values.Add(value);
+				return "@p" + (values.Count - 1);
+			}
+			// A search field with a value: an edit box is column LIKE text, a range "from..to" whose
+			// "to" takes in its whole day when it is a date.
+			foreach (DictionaryEntry field in m_Columns)
+			{
+				string text = Convert.ToString(VContext.ControlValues[field.Key]).Trim();
+				string column = "\"" + field.Value + "\"";
+				if (text == "")
+					continue;
+				if (!((string)field.Key).StartsWith("SearchRange_"))
+				{
+					where.Add(column + " LIKE " + Parameter(text));
+					continue;
+				}
+				string[] range = text.Split(new[] { ".." }, 2, StringSplitOptions.None);
+				DateTime day;
+				if (range[0].Trim() != "")
+					where.Add(column + " >= " + Parameter(range[0].Trim()));
+				if (range.Length < 2 || range[1].Trim() == "")
+					continue;
+				if (DateTime.TryParseExact(range[1].Trim(), "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out day))
+					where.Add(column + " < " + Parameter(day.AddDays(1).ToString("yyyy-MM-dd")));
+				else
+					where.Add(column + " <= " + Parameter(range[1].Trim()));
+			}
 			string sql = "SELECT * FROM \"" + Path.GetFileNameWithoutExtension(m_View) + "\""
 				+ (where.Count > 0 ? " WHERE " + string.Join(" AND ", where.ToArray()) : "") + " ORDER BY 1";
 

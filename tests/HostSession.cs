@@ -24,7 +24,7 @@ namespace Welririx.HITS.Tests
 		{
 			Directory.CreateDirectory(Path.Combine(Root, "bin"));
 			foreach (string file in Directory.GetFiles(Source))
-				if (file.EndsWith(".aspx") || file.EndsWith(".config"))
+				if (file.EndsWith(".aspx") || file.EndsWith(".ascx") || file.EndsWith(".config"))
 					File.Copy(file, Path.Combine(Root, Path.GetFileName(file)), true);
 			foreach (string file in Directory.GetFiles(Path.Combine(Source, "bin")))
 				File.Copy(file, Path.Combine(Root, "bin", Path.GetFileName(file)), true);

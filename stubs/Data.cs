@@ -12,6 +12,19 @@ namespace Welririx.Core.Data
 	public abstract class DBOperative
 	{
 		internal abstract string ToSql(List<object> values);
+
+		/// <summary>A view column named by its path, quoted for SQL.</summary>
+		internal static string Column(string path)
+		{
+			return "\"" + path.Replace("\"", "\"\"") + "\"";
+		}
+
+		/// <summary>Adds the value to the command's values and names its parameter.</summary>
+		internal static string Parameter(List<object> values, object value)
+		{
+			values.Add(value);
+			return "@p" + (values.Count - 1);
+		}
 	}
 
 	public class DBOperativeCollection : CollectionBase
@@ -46,12 +59,10 @@ namespace Welririx.Core.Data
 
 		internal override string ToSql(List<object> values)
 		{
-			string column = "\"" + m_Path.Replace("\"", "\"\"") + "\"";
+			string column = Column(m_Path);
 			if (m_Operator == ComparisonOperator.IsNull)
 				return column + " IS NULL";
-			values.Add(m_Value);
-			string parameter = "@p" + (values.Count - 1);
-			return column + (m_Operator == ComparisonOperator.Like ? " LIKE " : " = ") + parameter;
+			return column + (m_Operator == ComparisonOperator.Like ? " LIKE " : " = ") + Parameter(values, m_Value);
 		}
 	}
 

@@ -64,34 +64,30 @@ namespace Welririx.Search
 				where.Add("(" + m_ViewOperatives.ToSql("AND", values) + ")");
 			if (operatives != null && operatives.Count > 0)
 				where.Add("(" + operatives.ToSql("AND", values) + ")");
-			string Parameter(object value)
-			{
-				values.Add(value);
-				return "@p" + (values.Count - 1);
-			}
 			// A search field with a value: an edit box is column LIKE text, a range "from..to" whose
 			// "to" takes in its whole day when it is a date.
 			foreach (DictionaryEntry field in m_Columns)
 			{
 				string text = Convert.ToString(VContext.ControlValues[field.Key]).Trim();
-				string column = "\"" + field.Value + "\"";
+				string column = DBOperative.Column((string)field.Value);
 				if (text == "")
 					continue;
 				if (!((string)field.Key).StartsWith("SearchRange_"))
 				{
-					where.Add(column + " LIKE " + Parameter(text));
+					where.Add(column + " LIKE " + DBOperative.Parameter(values, text));
 					continue;
 				}
 				string[] range = text.Split(new[] { ".." }, 2, StringSplitOptions.None);
+				string from = range[0].Trim(), to = range.Length > 1 ? range[1].Trim() : "";
 				DateTime day;
-				if (range[0].Trim() != "")
-					where.Add(column + " >= " + Parameter(range[0].Trim()));
-				if (range.Length < 2 || range[1].Trim() == "")
+				if (from != "")
+					where.Add(column + " >= " + DBOperative.Parameter(values, from));
+				if (to == "")
 					continue;
-				if (DateTime.TryParseExact(range[1].Trim(), "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out day))
-					where.Add(column + " < " + Parameter(day.AddDays(1).ToString("yyyy-MM-dd")));
+				if (DateTime.TryParseExact(to, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out day))
+					where.Add(column + " < " + DBOperative.Parameter(values, day.AddDays(1).ToString("yyyy-MM-dd")));
 				else
-					where.Add(column + " <= " + Parameter(range[1].Trim()));
+					where.Add(column + " <= " + DBOperative.Parameter(values, to));
 			}
 			string sql = "SELECT * FROM \"" + Path.GetFileNameWithoutExtension(m_View) + "\""
 				+ (where.Count > 0 ? " WHERE " + string.Join(" AND ", where.ToArray()) : "") + " ORDER BY 1";

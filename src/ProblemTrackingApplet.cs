@@ -2,6 +2,7 @@ namespace Welririx.HITS
 {
 	using System;
 	using System.Collections;
+	using System.Web;
 	using System.Data.OleDb;
 
 	using Welririx.UI.Web;
@@ -273,7 +274,8 @@ namespace Welririx.HITS
 				sParam6 = oHITSServiceRequest.Project.Code;
 				sParam7 = oHITSServiceRequest.SoftwareChange.PrimaryKey.ToString();
 				sParam8 = oHITSServiceRequest.Comments;
-				sTemp = string.Format(sASumTemplate, sParam1, sParam2, sParam3, sParam4, sParam5, sParam6, sParam7, sParam8); 	
+				sTemp = string.Format(sASumTemplate, sParam1, HttpUtility.HtmlEncode(sParam2), sParam3, HttpUtility.HtmlEncode(sParam4),
+					HttpUtility.HtmlEncode(sParam5), HttpUtility.HtmlEncode(sParam6), sParam7, HttpUtility.HtmlEncode(sParam8)); 	
 			}
 
 			return result;

@@ -16,16 +16,17 @@ namespace Welririx.HITS.Tests
 		{
 			HostSession.FreshDatabase();
 			string output = HostSession.Run("E100", "open ProblemTrackingApplet", "value EBPriority HIGH",
-				"value HTMLCComments Printer jams", "click SaveHitsServiceRequest", "click OpenInfoviewer", "close", "click RestartProcess");
+				"value HTMLCComments Printer jams <tray 2>", "click SaveHitsServiceRequest", "click OpenInfoviewer", "close", "click RestartProcess");
 
 			Assert.Contains("view PostSubmitHitsSR.aspx", output);
 			Assert.Contains("lbServReqNo: 1\n", output);
 			Assert.Contains("lbMessage: was successfully created.", output);
 			Assert.Contains("<B>Priority: </B> HIGH<BR>", output);
+			Assert.Contains("<B>Comments: </B> Printer jams &lt;tray 2&gt;<BR>", output);
 			Assert.Contains("view PTInfoViewer.aspx: HITS Service Request InfoViewer", output);
 			Assert.Contains("EBServiceRequestNumber: 1\n", output);
 			Assert.Contains("view ProblemTracking.aspx: ProblemTrackingApplet\n  EBAgency: 1\n  EBTakenBy: E100", output.Substring(output.IndexOf("> click RestartProcess")));
-			Assert.Equal("1|E100|TBD|HIGH|QA|Printer jams", HostSession.Query("SELECT Agency, TakenBy, Problem, Priority, HITSSource, Comments FROM HITSServiceRequest"));
+			Assert.Equal("1|E100|TBD|HIGH|QA|Printer jams <tray 2>", HostSession.Query("SELECT Agency, TakenBy, Problem, Priority, HITSSource, Comments FROM HITSServiceRequest"));
 		}
 
 		[Fact]

@@ -116,9 +116,9 @@ namespace Welririx.HITS
 					else
 						dbOpsRSN.Add( new IDOperativeByCommonID( @"HITS.CustomerService", @"HITSServiceRequest.IsResolved", ComparisonOperator.Equals, "Y" ) );
 				}
-				// The fixed and resolved conditions are OR-ed together inside one nested group.
+				// The fixed and resolved conditions are AND-ed together inside one nested group.
 				if( dbOpsRSN.Count > 0)
-					dbOpsJobs.Add( new IDOpNestCollection( dbOpsRSN, Concatinator.Or, Concatinator.NestStart ) );
+					dbOpsJobs.Add( new IDOpNestCollection( dbOpsRSN, Concatinator.And, Concatinator.NestStart ) );
 
 				// The comment text filter is added only when text is entered. If no box is ticked,
 				// it adds nothing.

@@ -24,7 +24,7 @@ namespace Welririx.HITS.Tests
 		{
 			HostSession.FreshDatabase(m_REQUESTS, "INSERT INTO InspectionLog VALUES (1, 3, 'INSP', 'E200', NULL, 'N', 'paper jam')");
 			string output = HostSession.Run("E100", "open PTLookUpApplet", "value SearchCombo_ddbResolved B",
-				"value SearchCombo_ddbFixed Y", "click PerformSearch",
+				"value SearchCombo_ddbFixed Y", "click PerformSearch", "value SearchCombo_ddbResolved N", "click PerformSearch",
 				"value SearchCombo_ddbFixed B", "value SearchCombo_ddbResolved N", "click PerformSearch",
 				"value SearchCombo_ddbResolved Y", "click PerformSearch",
 				"value SearchCombo_ddbResolved B", "value SearchEdit_ebComments jam", "value SearchCheck_cbInsp true", "value SearchCheck_cbRes true", "click PerformSearch",
@@ -32,7 +32,7 @@ namespace Welririx.HITS.Tests
 				"value SearchCheck_cbInsp false", "value SearchCheck_cbRes false", "value SearchCheck_cbCaller true", "click PerformSearch",
 				"value SearchCheck_cbContains false", "value SearchCheck_cbError true", "value SearchEdit_ebComments E42", "click PerformSearch");
 
-			Assert.Equal(new[] { "1", "2,3", "1", "", "2,3", "1", "1" }, Shown(output));
+			Assert.Equal(new[] { "1", "", "2,3", "1", "", "2,3", "1", "1" }, Shown(output));
 		}
 
 		[Fact]

@@ -671,7 +671,6 @@ namespace Welririx.HITS
 		{
 			Result result		= Result.Success;
 			
-			// When page validation fails nothing is saved and Success is still returned.
 			if ( this.ValidatePageControls() )
 			{
 				IHITSServiceRequest l_Servreq		= (IHITSServiceRequest)this.CompList.GetByID(m_COMPONENT_ID);
@@ -718,6 +717,8 @@ namespace Welririx.HITS
 					}
 				}
 			}
+			else
+				result = new Result(1L, ResultSeverity.Fail, "");
 
 			return result;
 		}

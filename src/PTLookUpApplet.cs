@@ -198,9 +198,10 @@ namespace Welririx.HITS
 				if(InspLog != null)
 				{
 					// One InspectionLog instance is reused for each request. AddLog is called per
-					// request and the results add up, so one failure gives the failure message
-					// even when others were saved.
-					for(int i=0; i < ar.Count; i++)
+					// request in one transaction, so one failure rolls back the others and gives
+					// the failure message.
+					result += InspLog.GetProvider().BeginTransaction();
+					for(int i=0; i < ar.Count && result.IsSuccess; i++)
 					{
 						InspLog.InspectedBy				= this.CurrentUser.Employee;
 						InspLog.InspectedDateTime		= Welririx.Core.ServerApplication.GetDateNow();
@@ -210,6 +211,10 @@ namespace Welririx.HITS
 						InspLog.ServiceRequestNumber.ServiceRequestNumber	= (int)ar[i];
 						result += InspLog.AddLog();
 					}
+					if(result.IsSuccess)
+						InspLog.GetProvider().Commit();
+					else
+						InspLog.GetProvider().Rollback();
 					if(result.IsSuccess)
 					{
 						MsgID = PTLookUpApplet.m_MSG_ISSUCCESSRECEIVED;

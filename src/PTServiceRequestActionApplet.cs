@@ -149,8 +149,9 @@ namespace Welririx.HITS
 				// employee, and then a second entry taken from the form.
 				if (inspLog != null)
 				{
+                    result += inspLog.GetProvider().BeginTransaction();
                     // Pass a group of Service Request number. (went through one by one)
-                    for (int i = 0; i < saServiceRequestNumber.Count; i++)
+                    for (int i = 0; i < saServiceRequestNumber.Count && result.IsSuccess; i++)
                     {   
                         // Receive and assign
                         if (sAction == "ReceiveAssign")
@@ -165,8 +166,8 @@ namespace Welririx.HITS
                             result+=inspLog.AddLog();
                         }
                         
-                        // Once any add fails, the rest of the loop skips the form entry, but
-                        // receipts are still tried for later requests.
+                        // Once any add fails, the loop stops and every entry of this action is
+                        // rolled back.
                         if (result.IsSuccess)
                         {
                             // Clear removes the receipt values, so the form entry starts from an
@@ -189,11 +190,15 @@ namespace Welririx.HITS
                             result+=inspLog.AddLog();
                         }
                     }
+                    if (result.IsSuccess)
+                        inspLog.GetProvider().Commit();
+                    else
+                        inspLog.GetProvider().Rollback();
 				}
 			}
+			else
+				result = new Result(1L, ResultSeverity.Fail, "");
 
-			// A failed validation counts as success here, so the success message is shown and the
-			// modal is closed.
 			if (result.IsSuccess)
 			{
 				sValue = m_MSG_ISSUCCESSACTION;
@@ -223,8 +228,7 @@ namespace Welririx.HITS
 			}
 			else
 			{
-				// Entries added before a failure are not rolled back; the message only reports the
-				// failure.
+				// Entries added before a failure were rolled back above.
 				sValue = m_MSG_NOTSUCCESSACTION;
 				if (Welririx.Core.ServerApplication.Strings != null)
 					result += Welririx.Core.ServerApplication.Strings.LoadLocalString(ref sValue, new PTServiceRequestActionApplet(), m_MSG_NOTSUCCESSACTION);

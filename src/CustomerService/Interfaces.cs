@@ -47,6 +47,7 @@ namespace Welririx.HITS.CustomerService
 		Employee InspectedBy { get; set; }
 		DateTime InspectedDateTime { get; set; }
 		string ShowInspectionNote { get; set; }
+		DataProvider GetProvider();
 		Result Clear();
 		Result LoadByKey();
 		Result AddLog();

@@ -117,8 +117,9 @@ namespace Welririx.HITS
 			// three names, so renaming one means changing both places.
 			SaveStateValue( @"InspectorID", empID );
 			SaveStateValue( @"HITSServiceRequestNumber", srNum );
-			// The modal window is 550 by 401, and it opens even when the load above failed.
-			result += base.OpenModalWindow( PageUrl, 550, 401, "HITS SR Inspection" );
+			// The modal window is 550 by 401, and it opens only when the load above succeeded.
+			if( result.IsSuccess )
+				result += base.OpenModalWindow( PageUrl, 550, 401, "HITS SR Inspection" );
 			return result;
 		}
 		

@@ -371,6 +371,8 @@ namespace Welririx.HITS
 			
 			inspLogColl.MaxCollectionRecords = 0;
 			result = inspLogColl.Load();
+			if( result.IsSuccess == false )
+				return result;
 			result = inspLogColl.BeginTransaction( @"UpdateAllInspLog" );
 			foreach( IInspectionLog item in inspLogColl )
 			{

@@ -68,7 +68,7 @@ namespace Welririx.HITS
 			if ( val != null && val.ToString().Length > 0 )
 			{
 				// The cast needs val to be a boxed Int32. A non-empty string here would throw.
-				this.SaveStateValue("HITSServiceRequestNumber", (object)(Int32)val);
+				this.SaveStateValue("HITSServiceRequestNumber", (Int32)val);
 				result += this.LoadGrids();
 			}
 
@@ -88,7 +88,7 @@ namespace Welririx.HITS
 			//To reload if next exist and number pass
 			if ( val != null && val.ToString().Length > 0 )
 			{
-				this.SaveStateValue("HITSServiceRequestNumber", (object)(Int32)val);
+				this.SaveStateValue("HITSServiceRequestNumber", (Int32)val);
 				result += this.LoadGrids();
 			}
 			
@@ -130,7 +130,7 @@ namespace Welririx.HITS
 			}
 
 			// When init fails the number stays 0, and 0 is still saved and loaded.
-			this.SaveStateValue("HITSServiceRequestNumber", (object)nMyServiceRequestNum);
+			this.SaveStateValue("HITSServiceRequestNumber", nMyServiceRequestNum);
 
 			//To call method and to set informations.
 			result += this.LoadServiceRequest(nMyServiceRequestNum);
@@ -143,7 +143,7 @@ namespace Welririx.HITS
 
 			//To set SourceId
 			if ( result.IsSuccess )
-				this.SaveStateValue("CurrentPage", (object)"PTInfoViewer.aspx");
+				this.SaveStateValue("CurrentPage", "PTInfoViewer.aspx");
 
 			return result;
 		}
@@ -531,7 +531,7 @@ namespace Welririx.HITS
 								// One component is reused for every selected key: each pass sets
 								// the key, loads it, and adds the link only when no data is found,
 								// so links that already exist are skipped.
-								l_servReleNote.ReleaseNoteKey.ReleaseNoteKey					= ((int)sels[i]);
+								l_servReleNote.ReleaseNoteKey.ReleaseNoteKey					= (int)sels[i];
 							
 								result += l_servReleNote.Load();
 

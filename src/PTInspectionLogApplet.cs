@@ -77,7 +77,7 @@ namespace Welririx.HITS
 			Result result = Result.Success;
 			
 			IInspectionLog	inspectionLog = (IInspectionLog)CompList.GetByID( PTInspectionLogApplet.m_INSPECTIONLOG );
-			string			empID = ((IEmployeeBase)((IAccessUserBase)this.CurrentUser).Employee).EmployeeID;
+			string			empID = this.CurrentUser.Employee.EmployeeID;
 			string			key = objKey.ToString();
 			string[]		splitedKey;
 			string			splitedKeyType;

@@ -5,11 +5,6 @@ namespace Welririx.Core.AccessControl
 	using System.Data;
 	using Welririx.Core.Business;
 
-	public interface IEmployeeBase
-	{
-		string EmployeeID { get; set; }
-	}
-
 	public interface IAccessUserBase
 	{
 		Employee Employee { get; }
@@ -21,7 +16,7 @@ namespace Welririx.Core.AccessControl
 		public string Code { get { return m_Code; } set { m_Code = value ?? ""; } }
 	}
 
-	public class Employee : BusinessObject, IEmployeeBase
+	public class Employee : BusinessObject
 	{
 		private string m_EmployeeID = "";
 		private string m_Name = "";

@@ -684,8 +684,7 @@ namespace Welririx.HITS
 						// set Is Fixed flag based on FixedByEmployee being populated AND Date Fixed being populated
 						if ( l_Servreq.FixedBy.EmployeeID.Trim() != "" )
 						{
-							DateTime dt = l_Servreq.FixedDateTime;  
-							if (dt != DateTime.MinValue)
+							if (l_Servreq.FixedDateTime != DateTime.MinValue)
 								l_Servreq.IsFixed = true;								
 							else
 								l_Servreq.IsFixed = false;

@@ -84,10 +84,9 @@ namespace Welririx.HITS
 			int				srNum		;
 			int				logKey		;
 			
-			splitedKeyType = key;
-			splitedKey = splitedKeyType.Split( '-' );
+			splitedKey = key.Split( '-' );
 
-			splitedKeyType = splitedKey[0].ToString();
+			splitedKeyType = splitedKey[0];
 
 			srNum = 0;
 			logKey = 0;
@@ -98,7 +97,7 @@ namespace Welririx.HITS
 			// on splitedKey[1].
 			if( splitedKeyType.CompareTo(@"ADD") == 0 )
 			{
-				srNum = int.Parse( splitedKey[1].ToString() );
+				srNum = int.Parse( splitedKey[1] );
 				inspectionLog.InspectedBy.EmployeeID = empID;
 				inspectionLog.ServiceRequestNumber.ServiceRequestNumber = srNum;
 			}
@@ -106,7 +105,7 @@ namespace Welririx.HITS
 			{
 				// The request number is taken from the loaded entry, so it stays 0 when LoadByKey
 				// fails.
-				logKey = int.Parse( splitedKey[1].ToString() );
+				logKey = int.Parse( splitedKey[1] );
 				inspectionLog.CustomerInspectionKey = logKey;
 				result += inspectionLog.LoadByKey();
 				if( result.IsSuccess )

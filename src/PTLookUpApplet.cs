@@ -79,8 +79,7 @@ namespace Welririx.HITS
 					int j = gb.ClientID.IndexOf(@"gbLookup");
 					if( j > 0)
 					{
-						string s = gb.ClientID.Substring(0,j);
-						DecoratorID = s;
+						DecoratorID = gb.ClientID.Substring(0,j);
 					}
 				}
 			}
@@ -188,8 +187,7 @@ namespace Welririx.HITS
 			Result			result = Result.Success;
 			string			MsgID;
 			
-			ArrayList		ar = null;
-			ar = GetSelectedNotes();
+			ArrayList		ar = GetSelectedNotes();
 
 			if( ar != null && ar.Count > 0 )
 			{
@@ -250,8 +248,7 @@ namespace Welririx.HITS
 			Result			result = Result.Success;
 			string			MsgID; 
 
-			ArrayList		ar = null;
-			ar = GetSelectedNotes();
+			ArrayList		ar = GetSelectedNotes();
 
 			if( ar != null && ar.Count > 0 )
 			{
@@ -274,8 +271,7 @@ namespace Welririx.HITS
 			Result			result = Result.Success;
 			string			MsgID; 
 			
-			ArrayList		ar = null;
-			ar = GetSelectedNotes();
+			ArrayList		ar = GetSelectedNotes();
 
 			if( ar != null && ar.Count > 0 )
 			{
@@ -298,9 +294,7 @@ namespace Welririx.HITS
 			Result			result = Result.Success;
 			string			MsgID; 
 			
-			ArrayList		ar = null;
-
-			ar = GetSelectedNotes();
+			ArrayList		ar = GetSelectedNotes();
 
 			if( ar != null && ar.Count > 0 )
 			{

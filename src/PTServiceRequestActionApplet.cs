@@ -132,10 +132,8 @@ namespace Welririx.HITS
 		{
 			/// Created SUCCESS instance
 			Result result = Result.Success;
-			ArrayList saServiceRequestNumber = null;
-
 			// Getting the selected Key values from the state.
-			saServiceRequestNumber = (ArrayList) this.GetStateValue("ServiceRequestNumberArray");
+			ArrayList saServiceRequestNumber = (ArrayList) this.GetStateValue("ServiceRequestNumberArray");
 			
 			string sValue = null;
 			string sAction = (string)this.GetStateValue("Action");

@@ -167,11 +167,10 @@ namespace Welririx.HITS
 					result += ValidateHitsServiceRequest(oHITSServiceRequest);
 					if (result.IsSuccess)
 					{
-						result += (oHITSServiceRequest.CreatePT());
+						result += oHITSServiceRequest.CreatePT();
 						if (result.IsSuccess)
 						{
-							string sMessage = "";
-							sMessage = "was successfully created.";
+							string sMessage = "was successfully created.";
 							AddCurrentPage("PostSubmitHitsSR.aspx");
 							result += SetViewPage(PagePath + "/PostSubmitHitsSR.aspx?Msg=" + sMessage);
 						}

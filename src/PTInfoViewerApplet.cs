@@ -285,21 +285,21 @@ namespace Welririx.HITS
 		/// </summary>
 		private string GetControlName(String sName)
 		{
-			string temp = "";	
-			System.Collections.IDictionaryEnumerator enum1 = this.VContext.ControlValues.GetEnumerator();
-			if(enum1 != null)
+			string controlName = "";	
+			System.Collections.IDictionaryEnumerator controlEnumerator = this.VContext.ControlValues.GetEnumerator();
+			if(controlEnumerator != null)
 			{
-				while(enum1.MoveNext())
+				while(controlEnumerator.MoveNext())
 				{
 					// Control keys carry a prefix, so they are matched by their ending.
-					if(enum1.Key.ToString().EndsWith(sName))
+					if(controlEnumerator.Key.ToString().EndsWith(sName))
 					{
-						temp = enum1.Key.ToString();
+						controlName = controlEnumerator.Key.ToString();
 						break;
 					}
 				}
 			}
-			return temp;
+			return controlName;
 		}
 
 		/// <summary>
@@ -368,14 +368,14 @@ namespace Welririx.HITS
 					// Only the first deleted key is used. If the grid reports no deleted keys this
 					// index throws, and a non-numeric key makes the parse throw.
 					int keyValue	= int.Parse(moSave.DeletedKeys[0].ToString());
-					IServReqRelNoteCollection l_servreleNote	= (IServReqRelNoteCollection)this.CompList.GetByID(m_SERVREQ_RELNOTE);
+					IServReqRelNoteCollection l_servReleNoteCol	= (IServReqRelNoteCollection)this.CompList.GetByID(m_SERVREQ_RELNOTE);
 
-					if ( l_servreleNote != null )
+					if ( l_servReleNoteCol != null )
 					{
 						// The service request number comes from the collection last loaded, not
 						// from saved state; this is the same value as long as the grid was loaded
 						// for the current request.
-						int MyServiceRequestNum				= l_servreleNote.ServiceRequestNumber;
+						int MyServiceRequestNum				= l_servReleNoteCol.ServiceRequestNumber;
 						
 						IServReqRelNote l_servReleNote	=ServerApplication.NewComponent("Welririx.HITS.CustomerService.ServReqRelNote", null, this.CurrentUser) as IServReqRelNote;
 						
@@ -511,12 +511,12 @@ namespace Welririx.HITS
 				
 				if ( sels != null && sels.Count > 0 )
 				{		
-					IServReqRelNoteCollection l_servreleNote	= (IServReqRelNoteCollection)this.CompList.GetByID(m_SERVREQ_RELNOTE);
+					IServReqRelNoteCollection l_servReleNoteCol	= (IServReqRelNoteCollection)this.CompList.GetByID(m_SERVREQ_RELNOTE);
 
-					if ( l_servreleNote != null )
+					if ( l_servReleNoteCol != null )
 					{
 
-						int MyServiceRequestNum				= l_servreleNote.ServiceRequestNumber;
+						int MyServiceRequestNum				= l_servReleNoteCol.ServiceRequestNumber;
 
 						IServReqRelNote l_servReleNote	= ServerApplication.NewComponent("Welririx.HITS.CustomerService.ServReqRelNote", null, this.CurrentUser) as Welririx.HITS.CustomerService.IServReqRelNote;
 

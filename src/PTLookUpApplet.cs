@@ -187,7 +187,7 @@ namespace Welririx.HITS
 			Result			result = Result.Success;
 			string			MsgID;
 			
-			ArrayList		ar = GetSelectedNotes();
+			ArrayList		ar = GetSelectedRequestNumbers();
 
 			if( ar != null && ar.Count > 0 )
 			{
@@ -248,7 +248,7 @@ namespace Welririx.HITS
 			Result			result = Result.Success;
 			string			MsgID; 
 
-			ArrayList		ar = GetSelectedNotes();
+			ArrayList		ar = GetSelectedRequestNumbers();
 
 			if( ar != null && ar.Count > 0 )
 			{
@@ -271,7 +271,7 @@ namespace Welririx.HITS
 			Result			result = Result.Success;
 			string			MsgID; 
 			
-			ArrayList		ar = GetSelectedNotes();
+			ArrayList		ar = GetSelectedRequestNumbers();
 
 			if( ar != null && ar.Count > 0 )
 			{
@@ -294,7 +294,7 @@ namespace Welririx.HITS
 			Result			result = Result.Success;
 			string			MsgID; 
 			
-			ArrayList		ar = GetSelectedNotes();
+			ArrayList		ar = GetSelectedRequestNumbers();
 
 			if( ar != null && ar.Count > 0 )
 			{
@@ -313,7 +313,7 @@ namespace Welririx.HITS
 			return result;
 		}
 
-		private ArrayList GetSelectedNotes()
+		private ArrayList GetSelectedRequestNumbers()
 		{
 			ArrayList	ar = null;
 			string		mainKey = @"";

@@ -65,13 +65,13 @@ namespace Welririx.HITS
 
 				// The search adds its employee filter only when EBReleaseNoteBy has a value; if it
 				// is empty, the search runs without that extra condition.
-				object releaseNoteID = this.GetControlValueContaining("EBReleaseNoteBy"); 
+				object releaseNoteBy = this.GetControlValueContaining("EBReleaseNoteBy"); 
 
-				if (releaseNoteID != null && releaseNoteID.ToString().Trim() != "") 
+				if (releaseNoteBy != null && releaseNoteBy.ToString().Trim() != "") 
 				{   DBOperativeCollection dbOpColl = new DBOperativeCollection(); 
 					dbOpColl.Add(new IDOperativeByCommonID("HITS", 
 						"ReleaseNote.ReleaseNoteBy.EmployeeID", 
-						ComparisonOperator.EqualToLiterally, releaseNoteID)); 
+						ComparisonOperator.EqualToLiterally, releaseNoteBy)); 
 
 					// Nothing is searched when the grid state cannot be found, and the result
 					// stays a success.

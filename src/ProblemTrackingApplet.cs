@@ -128,15 +128,15 @@ namespace Welririx.HITS
 					}
 
 					// Get Summary String
-					String sTemp = "";
+					String sSummary = "";
 					if (result.IsSuccess)
-						result += GetSummaryString(ref sTemp);
+						result += GetSummaryString(ref sSummary);
 
 					// Put the Summary String into the Summary Sub Process Box
 					if (result.IsSuccess)
 					{
 						SubProcessBox SummarySubProcessBox = (SubProcessBox)FindControl("SummarySubProcessBox");
-						SummarySubProcessBox.Inner = sTemp;
+						SummarySubProcessBox.Inner = sSummary;
 					}
 				}
 			}
@@ -238,13 +238,13 @@ namespace Welririx.HITS
 		/// <summary>
 		/// Returns the Summary format string
 		/// </summary>
-		/// <param name="sTemp"> summary string to format </param>
-		private Result GetSummaryString(ref String sTemp)
+		/// <param name="sSummary"> summary string to format </param>
+		private Result GetSummaryString(ref String sSummary)
 		{
 			Result result = Result.Success;
-			sTemp= "";
+			sSummary= "";
 
-			String sASumTemplate = "<B>Agency: </B> {0}<BR>"
+			String sSummaryTemplate = "<B>Agency: </B> {0}<BR>"
 				+ "<B>Taken By: </B> {1}<BR>"
 				+ "<B>Initiated Date: </B> {2}<BR>"
 				+ "<B>Problem: </B> {3}<BR>"
@@ -253,28 +253,28 @@ namespace Welririx.HITS
 				+ "<B>SC#: </B> {6}<BR>"
 				+ "<B>Comments: </B> {7}<BR>";
 
-			String sParam1 = "";
-			String sParam2 = "";
-			String sParam3 = "";
-			String sParam4 = "";
-			String sParam5 = "";
-			String sParam6 = "";
-			String sParam7 = "";
-			String sParam8 = "";
+			String sAgency = "";
+			String sTakenBy = "";
+			String sInitiatedDate = "";
+			String sProblem = "";
+			String sPriority = "";
+			String sProject = "";
+			String sSoftwareChange = "";
+			String sComments = "";
 
 			CustomerService.IHITSServiceRequest oHITSServiceRequest = (CustomerService.IHITSServiceRequest)CompList.GetByID(m_COMPONENT_ID);
 			if (oHITSServiceRequest != null)
 			{
-				sParam1 = oHITSServiceRequest.Agency.ToString();
-				sParam2 = oHITSServiceRequest.TakenBy.ToString();
-				sParam3 = oHITSServiceRequest.InitiatedDateTime.ToShortDateString() + " " + oHITSServiceRequest.InitiatedDateTime.ToShortTimeString();
-				sParam4 = oHITSServiceRequest.Problem.Code;
-				sParam5 = oHITSServiceRequest.Priority.Code;
-				sParam6 = oHITSServiceRequest.Project.Code;
-				sParam7 = oHITSServiceRequest.SoftwareChange.PrimaryKey.ToString();
-				sParam8 = oHITSServiceRequest.Comments;
-				sTemp = string.Format(sASumTemplate, sParam1, HttpUtility.HtmlEncode(sParam2), sParam3, HttpUtility.HtmlEncode(sParam4),
-					HttpUtility.HtmlEncode(sParam5), HttpUtility.HtmlEncode(sParam6), sParam7, HttpUtility.HtmlEncode(sParam8)); 	
+				sAgency = oHITSServiceRequest.Agency.ToString();
+				sTakenBy = oHITSServiceRequest.TakenBy.ToString();
+				sInitiatedDate = oHITSServiceRequest.InitiatedDateTime.ToShortDateString() + " " + oHITSServiceRequest.InitiatedDateTime.ToShortTimeString();
+				sProblem = oHITSServiceRequest.Problem.Code;
+				sPriority = oHITSServiceRequest.Priority.Code;
+				sProject = oHITSServiceRequest.Project.Code;
+				sSoftwareChange = oHITSServiceRequest.SoftwareChange.PrimaryKey.ToString();
+				sComments = oHITSServiceRequest.Comments;
+				sSummary = string.Format(sSummaryTemplate, sAgency, HttpUtility.HtmlEncode(sTakenBy), sInitiatedDate, HttpUtility.HtmlEncode(sProblem),
+					HttpUtility.HtmlEncode(sPriority), HttpUtility.HtmlEncode(sProject), sSoftwareChange, HttpUtility.HtmlEncode(sComments)); 	
 			}
 
 			return result;
